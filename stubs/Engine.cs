@@ -19,11 +19,11 @@ namespace UnityEngine
         internal static int? sceneToLoad;
         static readonly HashSet<MonoBehaviour> awoken = new HashSet<MonoBehaviour>();
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
-        static readonly List<(Object obj, float time)> doomed = new List<(Object, float)>();
+        static readonly List<(Object obj, double time)> doomed = new List<(Object, double)>();
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static List<Routine> routines = new List<Routine>();
         static HashSet<(BoxCollider, BoxCollider)> contacts = new HashSet<(BoxCollider, BoxCollider)>();
-        static float time;
+        static double time;
         static int frame;
 
         class Routine
@@ -31,10 +31,10 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public IEnumerator body;
             public int frame;
-            public float time;
+            public double time;
         }
 
-        /// <summary>One frame of 1/60 s; a scene asked for since the last frame is loaded first.</summary>
+        /// <summary>One frame of 1/60 s. A scene asked for in the frame before is loaded first.</summary>
         public static void Frame()
         {
             if (sceneToLoad is int index)

@@ -85,7 +85,7 @@ public class GameTests
     }
 
     [Fact]
-    public void SpeedRisesByAFiftiethEachSecondAndIsHeldAt15()
+    public void SpeedRisesATwentiethEachSecondAndIsHeldAt15()
     {
         Program.Load(0);
         Land(keptUp: true);
@@ -212,7 +212,7 @@ public class GameTests
         Assert.Contains("sound GemSound", output.ToString());
         Assert.False(gem.GetComponent<MeshRenderer>().enabled);
         Assert.True(gem.transform.GetChild(0).GetComponent<ParticleSystem>().isPlaying);
-        Program.Wait(1.1f);
+        Program.Wait(1);
         Assert.False(gem);
     }
 
@@ -301,7 +301,7 @@ public class GameTests
         Assert.True(Shown("Red Skin") && Shown("Red Selected") && !Shown("White Selected") && !Shown("Red Price"));
         Assert.Equal(new Color(1, 0, 0, 1), GameScene.playerMaterial.color);
         Program.Click("Back");
-        Program.Wait(1.1f);
+        Program.Wait(1);
         Assert.True(!Shown("ShopPanel") && Shown("GameName") && Shown("Skin"));
     }
 
@@ -334,7 +334,7 @@ public class GameTests
         Program.Wait(0.3f);
         Assert.True(Shown("HelpPanel") && !Shown("Help") && !Shown("VolumeOn"));
         Program.Click("Back");
-        Program.Wait(1.1f);
+        Program.Wait(1);
         Assert.True(!Shown("HelpPanel") && Shown("Help") && Shown("VolumeOn"));
     }
 
