@@ -81,8 +81,7 @@ public static class Program
         var words = line.Trim().Split(' ', 2);
         var rest = words.Length > 1 ? words[1].Trim() : "";
         var parts = rest.Split(' ');
-        float seconds = 0;
-        bool timed = float.TryParse(parts.Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
+        bool timed = float.TryParse(parts.Last(), NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds);
         switch (words[0])
         {
             case "click":
@@ -103,13 +102,13 @@ public static class Program
     /// <summary>What a player would see: buttons, texts, images and panels, a top-down view and the player.</summary>
     public static string Screen()
     {
-        var shown = Engine.objects.Where(o => o.activeInHierarchy).ToList();
         if (scene == 1)
         {
             var material = WheelScene.renderer.material;
             return $"wheel: angular velocity x {WheelScene.renderer.GetComponent<Rigidbody>().angularVelocity.x:0.00}, material {material.name}"
                 + (material ? $", _MotionAmount {material.GetFloat(Shader.PropertyToID("_MotionAmount")):0.000}" : " (destroyed)");
         }
+        var shown = Engine.objects.Where(o => o.activeInHierarchy).ToList();
         var ui = shown.Select(o => o.GetComponent<Button>() != null ? $"[{o.name}]"
             : o.GetComponent<Text>() is Text text ? $"{o.name} \"{text.text}\""
             : o.GetComponent<Image>() != null || o.name.EndsWith("Panel") ? $"({o.name})" : null);
