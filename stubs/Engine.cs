@@ -212,16 +212,20 @@ namespace UnityEngine
                 }
                 else
                 {
-                    SendAll(box.gameObject, "OnCollisionEnter", new Collision { gameObject = other.gameObject });
-                    SendAll(other.gameObject, "OnCollisionEnter", new Collision { gameObject = box.gameObject });
+                    Collide(box, other, "OnCollisionEnter");
                 }
             }
             foreach (var (box, other) in contacts.Except(touching).Where(pair => !pair.Item2.isTrigger))
             {
-                SendAll(box.gameObject, "OnCollisionExit", new Collision { gameObject = other.gameObject });
-                SendAll(other.gameObject, "OnCollisionExit", new Collision { gameObject = box.gameObject });
+                Collide(box, other, "OnCollisionExit");
             }
             contacts = touching;
+        }
+
+        static void Collide(BoxCollider box, BoxCollider other, string message)
+        {
+            SendAll(box.gameObject, message, new Collision { gameObject = other.gameObject });
+            SendAll(other.gameObject, message, new Collision { gameObject = box.gameObject });
         }
 
         static bool Touches(Vector3 p, BoxCollider box, BoxCollider other, float margin)
