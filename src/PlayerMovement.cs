@@ -193,6 +193,7 @@ public class PlayerMovement : MonoBehaviour {
             AdManager.Inter();
             _camScipt.enabled = false;
             _isPlayerDead = true;
+            Line();
             // The coroutine keeps running after this component is disabled, so the mesh still
             // hides one second later.
             StartCoroutine(transparentPlayer());

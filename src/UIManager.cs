@@ -247,7 +247,7 @@ public class UIManager : MonoBehaviour
             PlayerPrefs.SetInt("HighScore", _highScore);
             _highScoreTxt.text = "HIGHSCORE:" + PlayerPrefs.GetInt("HighScore");
         }
-        if(PlayerPrefs.GetInt("HighScore") <= PlayerMovement._score)
+        if (_highScore > 0)
         {
             _newScore.gameObject.SetActive(true);
         }
@@ -423,6 +423,7 @@ public class UIManager : MonoBehaviour
                     a.gameObject.SetActive(false);
                 }
                 _particles[0].gameObject.SetActive(true);
+                PlayerPrefs.SetInt("ShopMesh", 0);
 
                 PlayerPrefs.SetInt(button.gameObject.name, 1);
 
@@ -487,6 +488,7 @@ public class UIManager : MonoBehaviour
                     a.gameObject.SetActive(false);
                 }
                 _particles[0].gameObject.SetActive(true);
+                PlayerPrefs.SetInt("ShopMesh", 0);
             }
             else if (button.gameObject.CompareTag("SkinSpeacial"))
             {

@@ -241,11 +241,11 @@ public class GameTests
     }
 
     [Fact]
-    public void HighScoreIsSavedWhenBeatenAndTheBadgeShowsWhenReached()
+    public void HighScoreIsSavedAndTheBadgeShowsWhenBeaten()
     {
         PlayerPrefs.SetInt("HighScore", 5);
         Program.Load(0);
-        foreach (var (score, saved, badge) in new[] { (3, 5, false), (5, 5, true), (8, 8, true) })
+        foreach (var (score, saved, badge) in new[] { (3, 5, false), (5, 5, false), (8, 8, true) })
         {
             PlayerMovement._score = score;
             Engine.Frame();
@@ -290,6 +290,7 @@ public class GameTests
     public void ShopOpensSellsAColourSkinAndCloses()
     {
         PlayerPrefs.SetInt("GemScore", 50);
+        PlayerPrefs.SetInt("ShopMesh", 2);
         Program.Load(0);
         Program.Click("Skin");
         Program.Wait(0.3f);
@@ -300,6 +301,7 @@ public class GameTests
         Assert.Equal(1, PlayerPrefs.GetInt("Shop Red"));
         Assert.True(Shown("Red Skin") && Shown("Red Selected") && !Shown("White Selected") && !Shown("Red Price"));
         Assert.Equal(new Color(1, 0, 0, 1), GameScene.playerMaterial.color);
+        Assert.Equal(0, PlayerPrefs.GetInt("ShopMesh"));
         Program.Click("Back");
         Program.Wait(1);
         Assert.True(!Shown("ShopPanel") && Shown("GameName") && Shown("Skin"));
@@ -324,6 +326,9 @@ public class GameTests
         Program.Click("Car Skin");
         Assert.True(Shown("Car") && !body.enabled && Shown("Car Selected") && !Shown("White Selected"));
         Assert.Equal(5, PlayerPrefs.GetInt("GemScore"));
+        Program.Click("White Skin");
+        Program.Load(0);
+        Assert.True(!Shown("Car") && GameScene.player.GetComponent<MeshRenderer>().enabled);
     }
 
     [Fact]
