@@ -44,16 +44,11 @@ namespace UnityEngine.EventSystems
         public static EventSystem current = new EventSystem();
         public GameObject currentSelectedGameObject;
 
-        /// <summary>A click reaches a button only while it is active in the hierarchy.</summary>
-        public bool Click(UI.Button button)
+        /// <summary>The host hands on a click on a button that is active in the hierarchy.</summary>
+        public void Click(UI.Button button)
         {
-            if (!button.gameObject.activeInHierarchy)
-            {
-                return false;
-            }
             currentSelectedGameObject = button.gameObject;
             button.onClick.Invoke();
-            return true;
         }
     }
 }
