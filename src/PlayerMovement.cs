@@ -18,13 +18,13 @@ public class PlayerMovement : MonoBehaviour {
     public AudioSource _lineSound;
     public AudioSource _gemSound;
     public AudioSource _looseSound;
-    float _lineSoundPith = 1;
-    float _loop = 1;
+    float _lineSoundPitch = 1;
+    float _risingPitch = 1;
     public GameObject[] _particles;
     public ParticleSystem[] _part;
-    bool _test;
-    bool _test2;
-    bool _test3;
+    bool _hasRunEnded;
+    bool _isTrailPlaying;
+    bool _hasRaisedPitch;
     int _randomSoundno;
     float _time;
 
@@ -133,23 +133,23 @@ public class PlayerMovement : MonoBehaviour {
 
     void Line()
     {
-        // _test2 makes sure the trail particles start once on landing and stop once after death
-        // below y 5.
-        if (_isGrounded && !_isPlayerDead && !_test2)
+        // _isTrailPlaying makes sure the trail particles start once on landing and stop once after
+        // death below y 5.
+        if (_isGrounded && !_isPlayerDead && !_isTrailPlaying)
         {
             for (int i = 0; i < _part.Length; i++)
             {
                 _part[i].Play();
             }
-            _test2 = true;
+            _isTrailPlaying = true;
         }
-        else if (transform.position.y < 4.99999f && _isPlayerDead && _test2)
+        else if (transform.position.y < 4.99999f && _isPlayerDead && _isTrailPlaying)
         {
             for (int i = 0; i < _part.Length; i++)
             {
                 _part[i].Stop();
             }
-            _test2 = false;
+            _isTrailPlaying = false;
         }
     }
 
@@ -187,8 +187,8 @@ public class PlayerMovement : MonoBehaviour {
 
     void DisablingCam()
     {
-        // Dropping below y 0.4 ends the run. _test stops this from repeating.
-        if (transform.position.y < 0.4 && !_test)
+        // Dropping below y 0.4 ends the run. _hasRunEnded stops this from repeating.
+        if (transform.position.y < 0.4 && !_hasRunEnded)
         {
             AdManager.Inter();
             _camScipt.enabled = false;
@@ -199,7 +199,7 @@ public class PlayerMovement : MonoBehaviour {
             StartCoroutine(transparentPlayer());
             _looseSound.Play();
             this.enabled = false;
-            _test = true;
+            _hasRunEnded = true;
         }
     }
     IEnumerator transparentPlayer()
@@ -220,30 +220,30 @@ public class PlayerMovement : MonoBehaviour {
 
     void LineSound()
     {
-        _test3 = false;
-        // A turn after the countdown runs out plays at base pitch and resets _loop. A turn while
-        // _time is at least 0.1 raises the pitch. A turn in between plays no sound.
+        _hasRaisedPitch = false;
+        // A turn after the countdown runs out plays at base pitch and resets _risingPitch. A turn
+        // while _time is at least 0.1 raises the pitch. A turn in between plays no sound.
         if (_time<= 0)
         {
-            _lineSound.pitch = _lineSoundPith;
+            _lineSound.pitch = _lineSoundPitch;
             _lineSound.Play();
-            _loop = 1;
+            _risingPitch = 1;
         }
-        else if (_time >= 0.1f && !_test3)
+        else if (_time >= 0.1f && !_hasRaisedPitch)
         {
             // Each quick turn adds 0.05 to the pitch, up to 3. Going from 1 to 3 takes 40 quick
             // turns.
-            if (_loop >= 3)
+            if (_risingPitch >= 3)
             {
-                _loop = 3;
+                _risingPitch = 3;
             }
             else
             {
-            _loop += 0.05f;
+            _risingPitch += 0.05f;
             }
-            _lineSound.pitch = _loop;
+            _lineSound.pitch = _risingPitch;
             _lineSound.Play();
-            _test3 = true;
+            _hasRaisedPitch = true;
         }
         _time = 1;
     }
