@@ -7,17 +7,17 @@ public class Track : MonoBehaviour {
     public GameObject[] _blocks;
     public int _randomRange;
     public GameObject _cloneBlock;
-    int _S;
+    int _blocksSinceColorChange;
 
     public GameObject _player;
 
     public Color[] _blockColors;
     public Material _blockMaterial;
     int _startingColor;
-    int _RNconvertor;
+    int _attachPoint;
 
     public int _R;
-    int _T = 3;
+    int _rareRoll = 3;
 
     public int _maxStartingBlockValue;
     public int _maxSmallBlockValue;
@@ -59,18 +59,17 @@ public class Track : MonoBehaviour {
         // example, 100 gives a value from 100 to 199.
         if (_J == 0)
         {
-            int temp = _maxStartingBlockValue + 100;
-            _maxSmallBlockValue = Random.Range(_maxStartingBlockValue, temp);
+            _maxSmallBlockValue = Random.Range(_maxStartingBlockValue, _maxStartingBlockValue + 100);
         }
 
-        _S++;
+        _blocksSinceColorChange++;
         _J++;
 
         // Phase one uses prefabs 0 to 3 with a one-in-five chance, and only 0 or 1 otherwise.
         if (_J < _maxStartingBlockValue)
         {
-            int ran1 = Random.Range(0, 5);
-            if (ran1 == _T)
+            int roll = Random.Range(0, 5);
+            if (roll == _rareRoll)
             {
                 _randomRange = Random.Range(0, 4);
             }
@@ -85,8 +84,8 @@ public class Track : MonoBehaviour {
         {
             // Phase two uses prefabs from index 4 upward. The last two are only reachable on the
             // one-in-five roll.
-            int ran1 = Random.Range(0, 5);
-            if (ran1 == _T)
+            int roll = Random.Range(0, 5);
+            if (roll == _rareRoll)
             {
                 _randomRange = Random.Range(4, _blocks.Length);
             }
@@ -106,46 +105,46 @@ public class Track : MonoBehaviour {
         // themselves. Every prefab's first child therefore needs two children.
         if (_randomRange == 2)
         {
-            _RNconvertor = 0;
+            _attachPoint = 0;
         }
         else if (_randomRange == 3)
         {
-            _RNconvertor = 1;
+            _attachPoint = 1;
         }
         else if (_randomRange == 4)
         {
-            _RNconvertor = 0;
+            _attachPoint = 0;
         }
         else if (_randomRange == 5)
         {
-            _RNconvertor = 1;
+            _attachPoint = 1;
         }
         else if(_randomRange == 6)
         {
-            _RNconvertor = 0;
+            _attachPoint = 0;
         }
         else if (_randomRange == 7)
         {
-            _RNconvertor = 1;
+            _attachPoint = 1;
         }
         else
         {
-            _RNconvertor = _randomRange;
+            _attachPoint = _randomRange;
         }
         // The new block is placed at the attach point of the previous one and becomes the next
         // reference.
-        _cloneBlock = Instantiate(_blocks[_randomRange], _cloneBlock.transform.GetChild(0).transform.GetChild(_RNconvertor).transform.position, Quaternion.identity);
+        _cloneBlock = Instantiate(_blocks[_randomRange], _cloneBlock.transform.GetChild(0).transform.GetChild(_attachPoint).transform.position, Quaternion.identity);
     }
 
     void ChangingColor()
     {
         // Every 100 spawned blocks, a random colour is chosen. It can be the same colour as
         // before.
-        if (_S >=100)
+        if (_blocksSinceColorChange >=100)
         {
             _R = Random.Range(0, _blockColors.Length);
             _blockMaterial.color = _blockColors[_R];
-            _S = 0;
+            _blocksSinceColorChange = 0;
         }
     }
 }
