@@ -300,7 +300,7 @@ public class UIManager : MonoBehaviour
         _gemPointTxt.gameObject.SetActive(true);
         _playerSkin.gameObject.SetActive(true);
         _fb.gameObject.SetActive(true);
-        _help.gameObject.gameObject.SetActive(true);
+        _help.gameObject.SetActive(true);
 
         if (PlayerPrefs.GetInt("Volume") == -1)
         {
@@ -366,7 +366,7 @@ public class UIManager : MonoBehaviour
         _gemPointTxt.gameObject.SetActive(true);
         _playerSkin.gameObject.SetActive(true);
         _fb.gameObject.SetActive(true);
-        _help.gameObject.gameObject.SetActive(true);
+        _help.gameObject.SetActive(true);
 
         if (PlayerPrefs.GetInt("Volume") == -1)
         {
